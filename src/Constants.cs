@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum BuildPlatforms
-{
-	GooglePlayStore,
-	AmazonStore
-}
-
 public class Constants
 {
 	public static readonly string[] SCENE_NAMES = {

@@ -76,8 +76,8 @@ public class HudMenuEventListener : MonoBehaviour
 
 		if (time >= 0) {
 			time -= Time.deltaTime;
-			// Minutes and seconds. For example, 75.4 s shows as "1 : 15".
-			timerLbl.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (time / 60), (time % 60));
+			// Whole minutes and seconds, never below zero. For example, 75.4 s shows as "1 : 15".
+			timerLbl.text = string.Format ("{0:0} : {1:00}", Mathf.Floor (Mathf.Max (time, 0) / 60), Mathf.Floor (Mathf.Max (time, 0) % 60));
 		}
 		if (time <= 0) {
 			// This runs on every frame once the time reaches zero. It stops only when the state

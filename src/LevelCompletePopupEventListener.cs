@@ -9,9 +9,7 @@ public class LevelCompletePopupEventListener : MonoBehaviour
 	void OnEnable ()
 	{
 		// There is no next level after the last level of an episode.
-		if (UserPrefs.selectedLevel >= Constants.levelsPerEpisode) {
-			nextBtn.SetActive (false);
-		}
+		nextBtn.SetActive (UserPrefs.selectedLevel < Constants.levelsPerEpisode);
 		// Invoke runs on scaled time, so the popup keeps animating for 1.5 s before MuteSound
 		// freezes time.
 		Invoke ("MuteSound", 1.5f);

@@ -24,9 +24,11 @@ public class MainMenuEventListener : MonoBehaviour {
 	}
 
 	public void Facebook(){
+		Application.OpenURL (Constants.FACEBOOK_LINK);
 	}
 
 	public void Twitter(){
+		Application.OpenURL (Constants.TWITTER_LINK);
 	}
 
 	public void Youtube(){
