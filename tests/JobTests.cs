@@ -180,6 +180,7 @@ public class JobTests : GameTest
         Assert.Equal("0 : 00", timer.text);
         host.Wait(2.4f);
         Assert.Equal(MenusManager.GameStates.LevelFailPopup, State);
+        Assert.Equal("0 : 00", timer.text);
     }
 
     [Fact]
@@ -259,16 +260,16 @@ public class JobTests : GameTest
         host.Wait(0.2f);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(AudioListener.pause);
-        Play("Restart");
-        Assert.Equal(MenusManager.GameStates.LoadingMenu, State);
 
-        StartLevel(9, 10);
-        Play("finish", "wait 2", "Next");
+        Play("Home");
+        Assert.Equal(MenusManager.GameStates.MainMenu, State);
+        Play("OnClickStartButton", "Next", "OnClickLevel 9", "wait 2.7", "finish", "wait 2");
+        Assert.True(Visible("Next"));
+        Play("Next");
         Assert.Equal(10, UserPrefs.selectedLevel);
         Assert.Equal(MenusManager.GameStates.LoadingMenu, State);
-        host.Wait(2.2f);
-        Play("finish", "wait 2", "Home");
-        Assert.Equal(MenusManager.GameStates.MainMenu, State);
+        Play("wait 2.7", "finish", "wait 2", "LaterRateUs", "Restart");
+        Assert.Equal(MenusManager.GameStates.LoadingMenu, State);
     }
 
     [Fact]
@@ -393,5 +394,8 @@ public class JobTests : GameTest
         Play("touch 650 260 650 460");
         Assert.Equal(Math.Sin(Math.PI / 4), Math.Abs(touch.transform.rotation.z), 3);
         Assert.Equal(2.5f, cam.orthographicSize, 3);
+        Vector3 before = touch.transform.position;
+        Play("touch 650 260");
+        Assert.Equal(before.ToString(), touch.transform.position.ToString());
     }
 }
