@@ -32,8 +32,8 @@ public class JobTests : GameTest
         Assert.True(Visible("RateUs"));
 
         string screens = Play("RateUs", "MoreGames", "Facebook", "Twitter");
-        Assert.Contains("Application.OpenURL: market://details?id=com.priderix.carstunts2017", screens);
-        Assert.Contains("Application.OpenURL: market://search?q=pub: PrideRix", screens);
+        Assert.Contains("Application.OpenURL: " + Constants.ANDROID_RATEUS_LINK, screens);
+        Assert.Contains("Application.OpenURL: " + Constants.ANDROID_MOREGAMES_LINK, screens);
         Assert.Contains("Application.OpenURL: " + Constants.FACEBOOK_LINK, screens);
         Assert.Contains("Application.OpenURL: " + Constants.TWITTER_LINK, screens);
         Assert.Contains("RateUsDone=1", Saved);
