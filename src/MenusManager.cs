@@ -220,8 +220,8 @@ public class MenusManager : SingletonBase<MenusManager>
         // popup.
         AdsManager.Instance.UpdateMenuCPState(currentGameState);
 
-        // Every third completion (3, 6, 9) shows RateUsPopup instead.
-        if(currentGameState == GameStates.LevelCompletePopup && LevelCompleteCounter % 3 == 0)
+        // Every third completion (3, 6, 9) shows RateUsPopup instead, until the game is rated.
+        if(currentGameState == GameStates.LevelCompletePopup && LevelCompleteCounter % 3 == 0 && !UserPrefs.RateUsDone)
         {
             // PreviousMenu from the rate popup reopens the level complete popup. That raises the
             // count to 4, so the rate popup does not repeat.

@@ -28,13 +28,13 @@ public class SingletonBase<T>: MonoBehaviour where T:Component
     public virtual void Awake()
     {
         DontDestroyOnLoad(gameObject);
-        // The first instance to wake survives scene loads. Later copies, such as one placed in a
-        // reloaded scene, destroy themselves.
+        // The first instance to wake, or the one the getter already found, survives scene loads.
+        // Later copies, such as one placed in a reloaded scene, destroy themselves.
         if (_instance == null)
         {
             _instance = this as T;
         }
-        else
+        else if (_instance != this)
         {
             Destroy(gameObject);
         }

@@ -80,10 +80,10 @@ public class SoundManager : SingletonBase<SoundManager>
                 if (BackgroundMusic.clip != MainMenuBGSound)
                 {
                     BackgroundMusic.clip = MainMenuBGSound;
-                    if (!BackgroundMusic.isPlaying)
-                    {
-                        BackgroundMusic.Play();
-                    }
+                }
+                if (!BackgroundMusic.isPlaying)
+                {
+                    BackgroundMusic.Play();
                 }
                 break;
         }

@@ -366,7 +366,7 @@ public class JobTests : GameTest
         AudioSource music = SoundManager.Instance.BackgroundMusic;
         music.Stop();
         Play("OnClickStartButton", "Next");
-        Assert.False(music.isPlaying);
+        Assert.Equal(("MainMenuMusic", true), (music.clip.name, music.isPlaying));
         Play("OnClickLevel 1");
         Assert.False(music.isPlaying);
         host.Wait(2.2f);

@@ -85,4 +85,19 @@ public class RuleTests : GameTest
         AdsManager.Instance.RewardedVideoShown();
         Assert.False(UserPrefs.UnlockedVehicles[2]);
     }
+
+    [Fact]
+    public void Singleton_ReadBeforeItsAwakeKeepsTheSceneObject()
+    {
+        Engine.Reset();
+        Engine.scenes["ReadBeforeAwake"] = () =>
+        {
+            new GameObject("LevelFailPopup").AddComponent<LevelFailEventListener>();
+            new GameObject("GAManager").AddComponent<GAManager>();
+        };
+        UnityEngine.SceneManagement.SceneManager.LoadScene("ReadBeforeAwake");
+        Engine.Frame(0.1f);
+        Engine.Frame(0.1f);
+        Assert.Equal("GAManager", GAManager.Instance.gameObject.name);
+    }
 }
