@@ -17,7 +17,7 @@ public class CarBlast : MonoBehaviour
 
     void BlastVehicle()
     {   
-        SingletonBase<SoundManager>.Instance.PlayExplosionSound();
+        SoundManager.Instance.PlayExplosionSound();
         Fire.SetActive(true);
         Smoke.SetActive(true);
 

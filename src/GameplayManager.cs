@@ -20,7 +20,7 @@ public class GameplayManager : MonoBehaviour
     void StartLevel()
     {
         //Create selected vehicle object
-        GameObject     currentPlayer =    Instantiate(cars[UserPrefs.selectedVehicle - 1]) as GameObject;
+        GameObject     currentPlayer =    Instantiate(cars[UserPrefs.selectedVehicle - 1]);
 
         //Set the target for the camera and Hud which is the created vehicle object
         cam.target    = currentPlayer.transform;
@@ -41,13 +41,13 @@ public class GameplayManager : MonoBehaviour
         RenderSettings.fog = true;
         RenderSettings.fogDensity = 0.001f;
         // With episode 2 and level 5, this logs "World2" and "LevelNo5".
-        SingletonBase<GAManager>.Instance.LogProgressionEvent(GAProgressionStatus.Start, "LevelStart", "World" + UserPrefs.selectedEpisode, "LevelNo" + UserPrefs.selectedLevel);
+        GAManager.Instance.LogProgressionEvent(GAProgressionStatus.Start, "LevelStart", "World" + UserPrefs.selectedEpisode, "LevelNo" + UserPrefs.selectedLevel);
         // Music plays at 0.7 during play and goes back to 1.0 in OnDestroy.
-        SingletonBase<SoundManager>.Instance.BackgroundMusic.volume = 0.7f;
+        SoundManager.Instance.BackgroundMusic.volume = 0.7f;
     }
 
     private void OnDestroy()
     {
-        SingletonBase<SoundManager>.Instance.BackgroundMusic.volume = 1.0f;
+        SoundManager.Instance.BackgroundMusic.volume = 1.0f;
     }
 }

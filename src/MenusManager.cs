@@ -60,7 +60,7 @@ public class MenusManager : SingletonBase<MenusManager>
             // Keeps the screen awake and targets 60 frames per second.
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Application.targetFrameRate = 60;
-            SingletonBase<GAManager>.Instance.LogDesignEvent("GameStart");
+            GAManager.Instance.LogDesignEvent("GameStart");
             // Creates the vehicle selection menu hidden at launch, so it already exists before its
             // first visit.
             if (VehicleSelecionMenu == null)
@@ -229,7 +229,7 @@ public class MenusManager : SingletonBase<MenusManager>
             currentGameState = GameStates.RateUsPopup;
         }
         // Sound and display follow the final state, after the rate popup swap.
-        SingletonBase<SoundManager>.Instance.ChangeSound(currentGameState);
+        SoundManager.Instance.ChangeSound(currentGameState);
         ShowPopup(currentGameState);
     }
 
@@ -237,6 +237,6 @@ public class MenusManager : SingletonBase<MenusManager>
     {
         // Player data is saved when the app quits.
         UserPrefs.Save();
-        SingletonBase<GAManager>.Instance.LogDesignEvent("GameClosed");
+        GAManager.Instance.LogDesignEvent("GameClosed");
     }
 }

@@ -18,7 +18,7 @@ public class SingletonBase<T>: MonoBehaviour where T:Component
                     // The generated object is not saved with the scene and cannot be edited in the
                     // inspector.
                     _instance = new GameObject().AddComponent(typeof(T)) as T;
-                    (_instance as MonoBehaviour).gameObject.hideFlags = HideFlags.NotEditable | HideFlags.DontSave;
+                    _instance.gameObject.hideFlags = HideFlags.NotEditable | HideFlags.DontSave;
                 }
             }
             return _instance;
