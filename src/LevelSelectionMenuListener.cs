@@ -26,7 +26,7 @@ public class LevelSelectionMenuListener : MonoBehaviour {
 		selectedLevel = -1;
 		// Level 1 is never locked, so lock sprite i-1 belongs to level i+1 and shows while
 		// i >= the unlocked count. With 3 unlocked, levels 1–3 show no lock and levels 4–10 do.
-		for (int i = 1; i < 10; i++) {
+		for (int i = 1; i < Constants.levelsPerEpisode; i++) {
 			// UnlockedLevels is indexed by episode - 1, so selectedEpisode is 1-based.
 			if (i < UserPrefs.UnlockedLevels [UserPrefs.selectedEpisode - 1]) {
 				LockedSprites [i - 1].SetActive (false);

@@ -75,7 +75,7 @@ public class PlayerEventHandler : MonoBehaviour
 			// Advances the episode's unlocked count only when finishing its highest unlocked
 			// level, capped at 10; e.g. count 4, level 4 gives 5, while replaying level 2 changes
 			// nothing.
-			if(UserPrefs.UnlockedLevels[UserPrefs.selectedEpisode-1]<=UserPrefs.selectedLevel&&UserPrefs.UnlockedLevels[UserPrefs.selectedEpisode-1]<10)
+			if(UserPrefs.UnlockedLevels[UserPrefs.selectedEpisode-1]<=UserPrefs.selectedLevel&&UserPrefs.UnlockedLevels[UserPrefs.selectedEpisode-1]<Constants.levelsPerEpisode)
 				UserPrefs.UnlockedLevels[UserPrefs.selectedEpisode-1]++;
 			
 			Invoke("LevelCompleteWithDelay", 2.0f);
